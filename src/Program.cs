@@ -2,7 +2,7 @@ using System;
 
 namespace Test_CSharp
 {
-    class BufferCodec
+    public class BufferCodec
     {
         //int to buf of C++
         private static int int2bufc(int n,byte[] buf,int off)
