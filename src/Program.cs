@@ -23,18 +23,14 @@ namespace Test_CSharp
 
         public static int buf2int(byte[] buf, int off)
         {
-            int n = 0;
             // Little-endian read; the top byte shifted by 24 lands in the sign bit, so 0xFF in
             // buf[off+3] gives a negative int.
-            n = (int)((buf[off + 0] & 0xff)+((buf[off + 1] & 0xff) << 8) + ((buf[off + 2] & 0xff) << 16) + ((buf[off + 3] & 0xff) << 24));
-            return n;
+            return (buf[off + 0] & 0xff)+((buf[off + 1] & 0xff) << 8) + ((buf[off + 2] & 0xff) << 16) + ((buf[off + 3] & 0xff) << 24);
         }
 
         public static short buf2short(byte[] buf, int off)
         {
-            int n = 0;
-            n = (int)((buf[off + 0] & 0xff) + ((buf[off + 1] & 0xff) << 8));
-            return (short)n;
+            return (short)((buf[off + 0] & 0xff) + ((buf[off + 1] & 0xff) << 8));
         }
 
         public static int byte2bufc(byte b,byte[] buf, int off)
