@@ -14,9 +14,9 @@ namespace Test_CSharp.Tests
             int off = a.CopyToBuf_C(buf, 0);
             Assert.Equal(buf.Length, b.CopyToBuf_C(buf, off));
             Assert.Equal(1, BufferCodec.buf2short(buf, 0));
-            Assert.Equal(2, BufferCodec.buf2short(buf, off));
+            Assert.Equal(2, BufferCodec.buf2short(buf, 96));
             Assert.Equal((byte)'o', buf[16]);
-            Assert.Equal((byte)'t', buf[off + 56]);
+            Assert.Equal((byte)'t', buf[96 + 56]);
         }
 
         // Decode: little-endian int and short
